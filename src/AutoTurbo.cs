@@ -88,13 +88,13 @@ public class AutoTurbo : GTA.Script
 
     private void LoadSettings(bool debug)
     {
-        if (File.Exists("scripts\\" + "\\" + ScriptName + ".ini"))
+        if (File.Exists(Path.Combine("scripts", ScriptName + ".ini")))
         {
             if (debug)
             {
                 UI.Notify("Loading " + ScriptName + " models:");
             }
-            ScriptSettings config = ScriptSettings.Load("scripts\\" + ScriptName + ".ini");
+            ScriptSettings config = ScriptSettings.Load(Path.Combine("scripts", ScriptName + ".ini"));
             // Every "model" key in the section is returned, so the file can list many models, one
             // per line.
             string[] models = config.GetAllValues("GENERAL_SETTINGS", "model");
