@@ -37,8 +37,7 @@ public class AutoTurbo : GTA.Script
             GametimeRef = Game.GameTime + 1000;
             if (AllCars)
             {
-                var allcars = World.GetAllVehicles();
-                foreach (var veh in allcars)
+                foreach (var veh in World.GetAllVehicles())
                 {
                     if (Models.Contains(veh.Model))
                     {
@@ -97,9 +96,7 @@ public class AutoTurbo : GTA.Script
             ScriptSettings config = ScriptSettings.Load(Path.Combine("scripts", ScriptName + ".ini"));
             // Every "model" key in the section is returned, so the file can list many models, one
             // per line.
-            string[] models = config.GetAllValues("GENERAL_SETTINGS", "model");
-
-            foreach (var model in models)
+            foreach (var model in config.GetAllValues("GENERAL_SETTINGS", "model"))
             {
                 // Each name is converted implicitly to a Model.
                 Models.Add(model);
